@@ -14,8 +14,8 @@ public class btn_control: MonoBehaviour {
     public Texture2D pressPlay;
     public int no;
     /// <summary>
-    /// Static, so every button shares one value and it survives scene loads. It starts true
-    /// whatever the saved "sound" pref says.
+    /// Static, so every button shares one value and it survives scene loads. The buttons set it
+    /// from the saved "sound" pref when they wake.
     /// </summary>
     private static bool isSound = true;
     public AudioClip zoom;
@@ -30,6 +30,7 @@ public class btn_control: MonoBehaviour {
     void Awake()
     {
         // Saved "sound" pref 0 means sound on and 1 means off, as the toggle below writes it.
+        isSound = PlayerPrefs.GetInt("sound") == 0;
         if (PlayerPrefs.GetInt("sound") == 0 && no == 1)
         {
             AudioListener.volume = 1;
@@ -73,10 +74,11 @@ public class btn_control: MonoBehaviour {
                     if (guiTexture.HitTest(touch.position)) {
                         btn_type = guiTexture.name;
                         guiTexture.texture = normalPlay;
-                        // Both run on every release. Each branch checks btn_type, so only the
-                        // matching one acts.
+                        // All three run on every release. Each branch checks btn_type, so only
+                        // the matching one acts.
                         perform();
                         gunControl();
+                        zoomControl();
                         
                     }
                 }
