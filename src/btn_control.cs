@@ -10,6 +10,7 @@ public class btn_control: MonoBehaviour {
 
     GameObject gHand;
     string btn_type;
+    bool isLoading;
     public Texture2D normalPlay;
     public Texture2D pressPlay;
     public int no;
@@ -189,11 +190,12 @@ public class btn_control: MonoBehaviour {
         }
 
         if (GameObject.Find("main")) {
-            if (btn_type == "play") {
+            if (btn_type == "play" && !isLoading) {
+                isLoading = true;
                 click();
 
-                // The scene load waits 2.5 s in all, with the interstitial shown after 2 s. Each
-                // tap on play starts another coroutine.
+                // The scene load waits 2.5 s in all, with the interstitial shown after 2 s. Only
+                // the first tap on play starts it.
                 StartCoroutine(BtnOka());
             }
             if (btn_type == "sound")
