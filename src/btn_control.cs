@@ -196,7 +196,7 @@ public class btn_control: MonoBehaviour {
 
                 // The scene load waits 2.5 s in all, with the interstitial shown after 2 s. Only
                 // the first tap on play starts it.
-                StartCoroutine(BtnOka());
+                StartCoroutine(ShowAdThenPlay());
             }
             if (btn_type == "sound")
             {
@@ -231,7 +231,7 @@ public class btn_control: MonoBehaviour {
             }
         }
     }
-    public IEnumerator BtnOka()
+    public IEnumerator ShowAdThenPlay()
     {
         yield return new WaitForSeconds(2f);
         GameObject.Find("Admob").GetComponent<GoogleMobileAdsDemoScript>().ShowInterstitial();
