@@ -8,7 +8,7 @@ using System.Collections;
 /// </summary>
 public class btn_control: MonoBehaviour {
 
-    GameObject gHand;
+    GameObject player;
     string btn_type;
     bool isLoading;
     public Texture2D normalPlay;
@@ -26,7 +26,7 @@ public class btn_control: MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        gHand = GameObject.Find("Player");
+        player = GameObject.Find("Player");
     }
     void Awake()
     {
@@ -92,12 +92,12 @@ public class btn_control: MonoBehaviour {
         if (GameObject.Find("pause_menu") || GameObject.Find("game_over") || GameObject.Find("level_up")) return;
         if (btn_type == "zoomPlus")
         {
-            gHand.SendMessage("ZoomAdjust", 1);
+            player.SendMessage("ZoomAdjust", 1);
             AudioSource.PlayClipAtPoint(zoom, GameObject.Find("Player").transform.position);
         }
         else if (btn_type == "zoomMinus")
         {
-            gHand.SendMessage("ZoomAdjust", -1);
+            player.SendMessage("ZoomAdjust", -1);
             AudioSource.PlayClipAtPoint(zoomDelta, GameObject.Find("Player").transform.position);
         }
     }
@@ -121,7 +121,7 @@ public class btn_control: MonoBehaviour {
             }
 
             AudioSource.PlayClipAtPoint(zoom, GameObject.Find("Player").transform.position);
-            gHand.SendMessage("Zoom");
+            player.SendMessage("Zoom");
         }
     }
 
