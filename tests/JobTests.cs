@@ -30,19 +30,19 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job1_AdsStartWithTheMainMenu() {
+    public void AdsStartWithTheMainMenu() {
         Assert.Matches("(?s)Unity Ads initialised.*Chartboost interstitial at HomeScreen.*AdMob banner.*AdMob interstitial requested", Taps());
     }
 
     [Fact]
-    public void Job2_PlayShowsTheInterstitialAfter2sThenLevel1() {
+    public void PlayShowsTheInterstitialAfter2sThenLevel1() {
         Match m = Regex.Match(Taps("play"), @"(\S+) sound click at \(0, 1, -10\)(?s).*\n(\S+) AdMob interstitial shown\n(\S+) made loading.*level 1 loaded");
         Assert.Equal(2, float.Parse(m.Groups[2].Value) - float.Parse(m.Groups[1].Value), 0.1);
         Assert.Equal(2.5, float.Parse(m.Groups[3].Value) - float.Parse(m.Groups[1].Value), 0.1);
     }
 
     [Fact]
-    public void Job3_SoundTurnsOffAndOnAndIsSaved() {
+    public void SoundTurnsOffAndOnAndIsSaved() {
         Assert.Contains("sound click", Taps("sound"));
         Assert.Equal((0f, 1, "pressPlay"), Sound());
         Game.Tap("sound");
@@ -67,12 +67,12 @@ public class JobTests {
     [InlineData("zoom zoom", "hidden zoomMinus.*hidden zoomPlus.*sound zoom at.*Zoom to Player.*view 60")]
     [InlineData("zoom zoomPlus", "ZoomAdjust.1. to Player.*view 25.*sound zoom at")]
     [InlineData("zoom zoomMinus", "ZoomAdjust.-1. to Player.*view 35.*sound zoomDelta at")]
-    public void Jobs4To12_TheLevelsButtons(string words, string pattern) {
+    public void TheLevelsButtons(string words, string pattern) {
         Assert.Matches("(?s)" + pattern, Taps(("play " + words).Split(' ')));
     }
 
     [Fact]
-    public void Job7_RetryFromGameOverSetsFullSpeed() {
+    public void RetryFromGameOverSetsFullSpeed() {
         Taps("play", "game_over");
         Time.timeScale = 0.5f;
         Game.Tap("retry");
@@ -82,7 +82,7 @@ public class JobTests {
     [Theory]
     [InlineData("", 1)]
     [InlineData("grade=I", 0)]
-    public void Job9_NextStaysInTheLevelUnlessGradeI(string prefs, int level) {
+    public void NextStaysInTheLevelUnlessGradeI(string prefs, int level) {
         File.WriteAllText(PlayerPrefs.path, prefs);
         Assert.Matches("(?s)hidden level_up.*reset_values.*fpsControl.True", Taps("play", "level_up", "next"));
         Assert.Equal(level, Application.loadedLevel);
